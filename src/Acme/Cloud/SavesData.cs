@@ -1,0 +1,48 @@
+/*
+ * Serializable shapes of the saved game: a GameData snapshot holding settings, coins, transactions
+ * and per-uid save strings.
+ */
+using System;
+
+namespace Acme.Cloud
+{
+    public enum TransactionCurrency
+    {
+        /// <summary>
+        /// JsonUtility stores enums as numbers, so Coins is 0 and Hearts is 1; reordering the
+        /// members changes what saved transactions mean.
+        /// </summary>
+        Coins,
+        Hearts
+    }
+
+    [Serializable]
+    public class GameData
+    {
+        public int Version;
+        public int Coins;
+        public bool HasVip;
+        public Transaction[] Transactions;
+        public SaveGame[] Saves;
+        public float MusicVolume = 1.0f;
+        public float SoundVolume = 1.0f;
+        public string Language = "en";
+    }
+
+    [Serializable]
+    public class SaveGame
+    {
+        public string Uid;
+        public string Data;
+    }
+
+    [Serializable]
+    public class Transaction
+    {
+        public long Timestamp;
+        public TransactionCurrency Currency;
+        public string Item;
+        public int Price;
+        public int Amount;
+    }
+}

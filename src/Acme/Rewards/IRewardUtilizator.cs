@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace Acme.Rewards
+{
+    /// <summary>
+    /// Applies a granted reward.
+    /// </summary>
+    public interface IRewardUtilizator
+    {
+        void Utilize(IReward reward);
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace Acme.Rewards
+{
+	[Serializable]
+	public class RandomReward : Reward
+	{
+		public int Chance;
+	}
+}

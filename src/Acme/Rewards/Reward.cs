@@ -1,0 +1,8 @@
+namespace Acme.Rewards
+{
+	public class Reward : IReward
+	{
+		public RewardType Kind;
+		public float Amount;
+	}
+}
