@@ -2,7 +2,6 @@ using Acme.Utils;
 using System;
 using UnityEngine;
 using Acme.Gui;
-using Obneria.Contents;
 using Obneria.Ui;
 
 /// <summary>

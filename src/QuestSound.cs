@@ -1,4 +1,3 @@
-using Assets.Helpers.Interfaces;
 using Common;
 using UnityEngine;
 using Zenject;

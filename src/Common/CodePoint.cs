@@ -1,7 +1,6 @@
 /*
  * When injected, gets the window for type T from the window manager and fires it.
  */
-using Acme.Extensions;
 using Acme.Gui;
 using UnityEngine;
 using Zenject;

@@ -1,22 +1,13 @@
 using Abandoned;
 using Acme.Advertise;
-using Acme.Currency;
 using Acme.Cloud;
-using Acme.Currency.Signals;
-using Acme.Data;
-using Acme.Gui.Signals;
 using Acme.Rewards;
-using Acme.Signals;
 using Acme.Utils;
 
 using Hundred;
 
 using UnityEngine;
-using Hundred.Components;
-using Hundred.Data;
-using Sirenix.Utilities;
 using Zenject;
-using Component = Hundred.Data.Component;
 
 namespace Lickster
 {

@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Sirenix.OdinInspector;
 using UnityEngine;
 using Zenject;
 using Quaternion = UnityEngine.Quaternion;

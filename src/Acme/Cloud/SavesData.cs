@@ -6,16 +6,6 @@ using System;
 
 namespace Acme.Cloud
 {
-    public enum TransactionCurrency
-    {
-        /// <summary>
-        /// JsonUtility stores enums as numbers, so Coins is 0 and Hearts is 1; reordering the
-        /// members changes what saved transactions mean.
-        /// </summary>
-        Coins,
-        Hearts
-    }
-
     [Serializable]
     public class GameData
     {

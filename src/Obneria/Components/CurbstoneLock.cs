@@ -1,7 +1,6 @@
 using System;
 using Acme.Gui;
 using Obneria.Helpers;
-using Obneria.Helpers.Extensions;
 using Obneria.Signals;
 using Obneria.Ui.Codelock;
 using Obneria.Ux;

@@ -1,7 +1,6 @@
 using Obneria.Components.Interfaces;
 using Obneria.Helpers.Enums;
 using Obneria.Signals;
-using Obneria.UI.Handlers;
 using UnityEngine;
 using UnityEngine.Events;
 using Zenject;

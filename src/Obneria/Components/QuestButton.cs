@@ -1,4 +1,3 @@
-using Assets.Qbox.Core;
 using Cola;
 using Obneria.Helpers.Enums;
 using UnityEngine;

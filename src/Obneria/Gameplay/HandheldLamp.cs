@@ -1,8 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using Helpers;
-using MathHelper;
-using Obneria.SubGames.Puzzle.Behaviours;
 
 namespace Obneria.Gameplay
 {

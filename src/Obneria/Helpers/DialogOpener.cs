@@ -2,7 +2,6 @@ using System;
 using Acme.Gui;
 using Common;
 using Obneria.Helpers.Enums;
-using Obneria.Managers;
 using Obneria.Ux;
 using UnityEngine;
 using Zenject;

@@ -10,7 +10,6 @@ using Obneria.Gameplay;
 using Obneria.Settings;
 using Obneria.Signals;
 using Obneria.Ux;
-using Utility;
 
 namespace Obneria.Helpers
 {

@@ -5,7 +5,6 @@ using Cola;
 using Common;
 using UnityEngine;
 using Zenject;
-using Common.Settings;
 using Obneria.Gameplay;
 using Obneria.Helpers;
 using Obneria.Settings;

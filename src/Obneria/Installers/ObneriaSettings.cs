@@ -1,7 +1,6 @@
 using UnityEngine;
 using Zenject;
 using Acme.Advertise;
-using Common.Settings;
 using Obneria.Settings;
 using Common;
 using Widgets.Buttons;

@@ -3,7 +3,6 @@ using Acme.Gui;
 using System;
 using Widgets.Buttons;
 using Acme.Utils;
-using Obneria.Contents;
 
 namespace Obneria.Ui
 {

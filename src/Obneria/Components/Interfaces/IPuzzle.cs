@@ -1,4 +1,3 @@
-using Obneria.Helpers.Interfaces;
 using Obneria.Components.Interfaces;
 using UnityEngine;
 
