@@ -19,6 +19,9 @@ namespace Backpack
 			
 			Container.BindInterfacesAndSelfTo<ContainersFactory>().AsSingle();
 
+			Container.Bind<Cola.ColaDataBase>().AsSingle();
+			Container.BindInterfacesAndSelfTo<Cola.ValueManager>().AsSingle();
+
 			// Both bindings use Uid "Main", so StackContainer and CellContainer edit the same
 			// cells through the factory cache.
 			Container.Bind<StackContainer>()

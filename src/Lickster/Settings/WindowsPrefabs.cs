@@ -15,5 +15,6 @@ namespace Lickster.Settings
         public Game         Game;
         public CommingSoon  CommingSoon;
         public Ui.Settings  Settings;
+        public Shop         Shop;
     }
 }

@@ -28,6 +28,15 @@ namespace Obneria.Components
         [Inject]
         private QuestSignal.GetLock _getLock;
 
+        [Inject]
+        private QuestSignal.LockInitialization _lockInitialization;
+
+        [Inject]
+        private QuestSignal.SetPassword _setPassword;
+
+        [Inject]
+        private QuestSignal.OpenLock _openLock;
+
         public bool Solved { get; private set; }
 
         public string Uid
@@ -62,6 +71,27 @@ namespace Obneria.Components
         {
             D.Log("StartTrigger");
             _getLock.Listen(SetLock);
+            _lockInitialization.Listen(OnLockInitialization);
+            _openLock.Listen(OnOpenLock);
+        }
+
+        /// <summary>
+        /// A lock pad that names this uid gets its password, and opening it unlocks this trigger.
+        /// </summary>
+        private void OnLockInitialization(string uid)
+        {
+            if (uid == _uid)
+            {
+                _setPassword.Fire(_password);
+            }
+        }
+
+        private void OnOpenLock(string uid)
+        {
+            if (uid == _uid)
+            {
+                Unlock();
+            }
         }
 
         /// <summary>

@@ -87,6 +87,8 @@ namespace Obneria.Installers
             
             Container.BindInterfacesAndSelfTo<InputController>()
                 .AsSingle();
+
+            Container.Bind<Acme.Localization.Controllers.LocalizationManager>().AsSingle();
         }
 
         private void InstallViews()

@@ -1,0 +1,9 @@
+namespace Obneria.Signals
+{
+    /// <summary>
+    /// Marks the quest signals.
+    /// </summary>
+    public interface IQuestSignal
+    {
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine: Time, advanced by Engine.RunFrame with simulated time.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime { get; private set; }
+        public static float time { get; private set; }
+        public static float realtimeSinceStartup { get; private set; }
+        public static float timeScale { get; set; } = 1f;
+
+        internal static void Advance(float dt)
+        {
+            deltaTime = dt * timeScale;
+            time += deltaTime;
+            realtimeSinceStartup += dt;
+        }
+
+        internal static void Reset()
+        {
+            deltaTime = time = realtimeSinceStartup = 0;
+            timeScale = 1f;
+        }
+    }
+}
