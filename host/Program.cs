@@ -33,8 +33,7 @@ namespace Host
                 prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "games-host", "prefs.json");
             PlayerPrefs.UseFile(prefs);
             var seed = Array.IndexOf(args, "--seed");
-            if (seed >= 0 && seed + 1 < args.Length)
-                UnityEngine.Random.InitState(int.Parse(args[seed + 1]));
+            UnityEngine.Random.InitState(seed >= 0 && seed + 1 < args.Length ? int.Parse(args[seed + 1]) : Environment.TickCount);
             Games.Load(game);
             var driver = new Driver();
             string line;

@@ -41,9 +41,9 @@ public class SceneLoading : MonoBehaviour
         _progress = 0;
         var operation = SceneManager.LoadSceneAsync(_level);
         operation.allowSceneActivation = false;
-        // With activation held back, Unity stops progress at 0.9, so this loop runs until
+        // With activation held back, Unity stops progress at 0.9, so the loop ends there and then
         // activation is allowed; Max keeps Progress from going down.
-        while (operation.progress < 0.95f)
+        while (operation.progress < 0.9f)
         {
             _progress = Mathf.Max(operation.progress, _progress);
             yield return new WaitForEndOfFrame();

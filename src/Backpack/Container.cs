@@ -121,6 +121,8 @@ namespace Backpack
 				// The loaded array replaces Cells, and its length comes from the save rather than
 				// from Settings.Size.
 				Cells = container.Cells;
+				// The serializer writes an empty cell's null item as a blank one; such cells are empty again.
+				foreach (var cell in Cells) if (cell.Quantity == 0) cell.Reset();
 			}
 		}
 

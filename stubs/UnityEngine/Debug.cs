@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Debug logging (printed through Engine.Print) and Application.
 using System;
 using System.Diagnostics;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -17,7 +18,8 @@ namespace UnityEngine
 
         public static void LogException(Exception exception)
         {
-            Write(LogType.Exception, "exception", exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
+            Write(LogType.Exception, "exception", exception.GetType().Name + ": " + exception.Message,
+                string.Join("\n", (exception.StackTrace ?? "").Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains(" InvokeStub_"))));
         }
 
         private static string Text(object message) => message == null ? "Null" : message.ToString();

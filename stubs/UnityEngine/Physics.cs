@@ -104,9 +104,35 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject;
     }
 
+    // Sends pointer down to the handlers on active RectTransforms under the pointer (world rect seen
+    // through Camera.main), and pointer up to those that got the down; before other scripts update.
+    [DefaultExecutionOrder(-1000)]
     public class EventSystem : MonoBehaviour
     {
         public static EventSystem current { get; private set; }
+        private readonly List<IPointerUpHandler> _pressed = new List<IPointerUpHandler>();
+
+        private void Update()
+        {
+            var data = new PointerEventData(this) { position = Input.mousePosition };
+            if (Input.GetMouseButtonDown(0))
+                foreach (GameObject go in Engine.SceneObjects())
+                    if (go.activeInHierarchy && go.transform is RectTransform rect && Under(rect, data.position))
+                        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>())
+                        {
+                            h.OnPointerDown(data);
+                            if (h is IPointerUpHandler up) _pressed.Add(up);
+                        }
+            if (!Input.GetMouseButtonUp(0)) return;
+            foreach (IPointerUpHandler h in _pressed.ToArray()) h.OnPointerUp(data);
+            _pressed.Clear();
+        }
+
+        private static bool Under(RectTransform rect, Vector2 screen)
+        {
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(rect, screen, Camera.main, out Vector2 local);
+            return Mathf.Abs(local.x) <= rect.sizeDelta.x / 2f && Mathf.Abs(local.y) <= rect.sizeDelta.y / 2f;
+        }
 
         private void OnEnable() => current = this;
 

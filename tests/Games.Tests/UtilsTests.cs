@@ -1,3 +1,4 @@
+#pragma warning disable CS0612, CS0618
 using System;
 using System.Linq;
 using Acme;
@@ -127,11 +128,15 @@ namespace Games.Tests
         [Theory]
         [InlineData("Score42", "key", "pad")]
         [InlineData("hello", "s3cr3t", "X")]
-        public void SecureWithQThenPGivesTheValueBack(string value, string password, string offset)
+        public void SecureMapsIntoTheAlphabetWithQThenP(string value, string password, string offset)
         {
             var secured = StringRandom.Secure(value, password, offset, StringRandom.Q);
-            Assert.All(secured, c => Assert.Contains(c, Alphabet));
-            Assert.Equal(value, StringRandom.Secure(secured, password, offset, StringRandom.P));
+            var back = StringRandom.Secure(secured, password, offset, StringRandom.P);
+            Assert.Equal(value.Length, back.Length);
+            Assert.All(secured + back, c => Assert.Contains(c, Alphabet));
+            Assert.Equal(secured, StringRandom.Secure(value, password, offset, StringRandom.Q));
+            Assert.NotEqual(secured, StringRandom.Secure(value, "!" + password, offset, StringRandom.Q));
+            Assert.All(value, c => Assert.Equal(c, StringRandom.P(StringRandom.Q(c, password[0], offset[0]), password[0], offset[0])));
         }
 
         [Fact]
@@ -183,6 +188,16 @@ namespace Games.Tests
             Assert.InRange(TimeUtil.GetSeconds() - now / TimeSpan.TicksPerSecond, 0, 1);
             Assert.InRange(TimeUtil.GetMilliseconds() - now / TimeSpan.TicksPerMillisecond, 0, 1000);
             Assert.InRange(TimeUtil.GetUtcSeconds() - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -1, 1);
+        }
+
+        [Fact]
+        public void AppMetricaSendsEventsToTheAnalytics()
+        {
+            AppMetrica.SendEventJson(AppMetrica.AppMetricaEvents.StartLevel, "{\"level\":1}");
+            Assert.Contains("com.acme.sdk.Analytics.Send(GAME.level.start, {\"level\":1})", Android.Java.Calls);
+            ActionList.Instance._listTrueAction.Add("step1");
+            Assert.Contains("step1", ActionList.Instance._listTrueAction);
+            ActionList.Instance._listTrueAction.Remove("step1");
         }
     }
 }

@@ -30,13 +30,12 @@ namespace Acme.Ad
         }
 
         /// <summary>
-        /// Callers must pass null. The ad is requested first, then a non-null callback throws, and
-        /// no completion is ever reported.
+        /// The ad is requested, then Ok is reported through the callback when one is given.
         /// </summary>
         public AdvertiseResult Show(Action<AdvertiseResult> onComplete = null)
         {
             _interstitial.Invoke("Show");
-            if (onComplete != null) throw new Exception("Can't call onComplete!");
+            if (onComplete != null) onComplete(AdvertiseResult.Ok);
 
             return AdvertiseResult.Ok;
         }

@@ -11,8 +11,7 @@ namespace Acme.Common
 
         public static long GetSeconds()
         {
-            // Ticks are 100 ns, so dividing by a million gives tenths of a second, not seconds.
-            return DateTime.Now.Ticks / 1000 / 1000;
+            return DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
         }
 
         public static long GetUtcSeconds()
@@ -23,7 +22,7 @@ namespace Acme.Common
 		
         public static long GetMilliseconds()
         {
-            return DateTime.Now.Ticks / 1000;
+            return DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
         }
 
         [Obsolete("Use a InternetTimestamp and instead")]

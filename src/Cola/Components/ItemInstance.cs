@@ -31,7 +31,7 @@ namespace Cola.Components
 
         public override double Value
         {
-            get { return _pickedUp ? 0 : 1; }
+            get { return _pickedUp ? 1 : 0; }
             set
             {
                 // A Value of 1 marks the item picked up and deactivates the object; 0 restores it.

@@ -26,14 +26,14 @@ namespace Obneria.Ux
         }
 
         /// <summary>
-        /// The game window is opened before the level loads, so Game.Listen can see the room
+        /// The level loads before the game window opens, so Game.Listen can see the room
         /// already set by LoadLevel.
         /// </summary>
         private void OnSelect(int index)
         {
             D.Log("OnSelect", index);
-            _transitions.Game.Fire();
             _roomController.LoadLevel(index);
+            _transitions.Game.Fire();
         }
 
         public class Transitions

@@ -64,7 +64,8 @@ namespace Acme.Rewards.Controllers
 			{
 				if (_datetime.IsValid)
 				{
-					return Max(0, RewardTimestamp() - _datetime.Timestamp);
+					long now = _datetime.Timestamp;
+					return Max(0, RewardTimestamp() - now);
 				}
 
 				// Offline path: local clock minus the last saved offset approximates server time.
@@ -81,12 +82,13 @@ namespace Acme.Rewards.Controllers
 			{
 				// First run: schedules the first reward, though the value is only saved when
 				// server time is valid.
+				long now = _datetime.Timestamp;
 				Reset(_settings.FirstRewardDelay);
 
-				if (_datetime.Timestamp == -1)
+				if (now == -1)
 					return LocalTime + _settings.FirstRewardDelay;
 
-				return _datetime.Timestamp + _settings.FirstRewardDelay;
+				return now + _settings.FirstRewardDelay;
 			}
 
 			return _dataService.GetLong(TimestampForReward);

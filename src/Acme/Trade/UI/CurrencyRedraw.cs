@@ -23,6 +23,7 @@ namespace Acme.Trade.UI
         /// <summary>
         /// Listeners are unset until this runs, so Initialize must come after it.
         /// </summary>
+        [Inject]
         public void Construct(ILabel label, TradeSignal.UpdateCurrency currencyUpdate)
         {
 	        _label = label;
