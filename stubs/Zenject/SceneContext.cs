@@ -37,6 +37,9 @@ namespace Zenject
         public List<MonoInstaller> Installers = new List<MonoInstaller>();
 
         DiContainer _container;
+
+        public DiContainer Container => _container;
+
         List<ITickable> _tickables = new List<ITickable>();
         List<IDisposable> _disposables = new List<IDisposable>();
         List<ILateDisposable> _lateDisposables = new List<ILateDisposable>();

@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using Acme.Gui;
 using Host;
@@ -55,9 +54,7 @@ namespace Games.Tests
 
         private static void Open<T>() where T : IUx
         {
-            var context = Object.FindObjectOfType<SceneContext>();
-            var container = (DiContainer)typeof(SceneContext).GetField("_container", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(context);
-            container.Resolve<WindowManager>().Window<T>().Fire();
+            Object.FindObjectOfType<SceneContext>().Container.Resolve<WindowManager>().Window<T>().Fire();
             Engine.RunFrame();
         }
 

@@ -5,7 +5,7 @@ using Zenject;
 namespace Obneria.Ux
 {
     /// <summary>
-    /// Continue goes on to the next room: the game window opens before the room loads, as the
+    /// Continue goes on to the next room: the room loads before the game window opens, as the
     /// level select does.
     /// </summary>
     public partial class LevelEnd
@@ -22,8 +22,8 @@ namespace Obneria.Ux
 
         private void OnContinue()
         {
-            _game.Fire();
             _roomController.GetNextLevel();
+            _game.Fire();
         }
     }
 }
