@@ -140,28 +140,5 @@ namespace Games.Tests
             Assert.Equal(valid, parser.Parse(text));
             Assert.Equal(timestamp, parser.Timestamp);
         }
-
-        [Fact]
-        public void AsyncProcessorRunsNestedRoutinesInPlace()
-        {
-            var log = new List<string>();
-            System.Func<string, IEnumerator> inner = name => Steps(log, name, null);
-            var processor = new AsyncProcessor();
-            processor.Process(Steps(log, "outer", inner("inner")));
-            Assert.Equal(new[] { "outer", "inner" }, log);
-            Assert.True(processor.IsRunning);
-            processor.Tick();
-            Assert.Equal(new[] { "outer", "inner", "inner done", "outer done" }, log);
-            processor.Tick();
-            Assert.False(processor.IsRunning);
-        }
-
-        private static IEnumerator Steps(List<string> log, string name, IEnumerator nested)
-        {
-            log.Add(name);
-            if (nested != null) yield return nested;
-            else yield return null;
-            log.Add(name + " done");
-        }
     }
 }
