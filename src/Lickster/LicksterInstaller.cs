@@ -10,7 +10,7 @@ namespace Lickster
     /// <summary>
     /// Scene installer of the game: signals, helpers, views and screens, then the entry to the menu.
     /// </summary>
-    public class LicksterInstaller : MonoInstaller
+    public class LicksterInstaller : WindowsInstaller
     {
         [Inject] private WindowsPrefabs _windows;
 
@@ -110,38 +110,6 @@ namespace Lickster
                 .AsSingle();
 
             Container.BindInterfacesAndSelfTo<Shop>()
-                .AsSingle();
-        }
-
-        /// <summary>
-        /// Binds the starting IUx only for CodePoint&lt;T&gt;. NonLazy makes CodePoint be built as
-        /// soon as the container starts.
-        /// </summary>
-        private void EnterTo<T>() where T : IUx
-        {
-            Container.Bind<IUx>()
-                .To<T>()
-                .WhenInjectedInto<CodePoint<T>>();
-
-            Container.Bind<CodePoint<T>>()
-                .To<CodePoint<T>>()
-                .AsSingle()
-                .NonLazy();
-        }
-
-        /// <summary>
-        /// The raw prefab is visible only to WindowsViewFactory&lt;T&gt;. Everyone else who asks
-        /// for T gets one shared instance built by that factory.
-        /// </summary>
-        private void BindWindow<T>(T prefab)
-            where T : Object
-        {
-            Container.Bind<T>()
-                .FromMethod(x => prefab)
-                .WhenInjectedInto<WindowsViewFactory<T>>();
-
-            Container.Bind<T>()
-                .FromFactory<WindowsViewFactory<T>>()
                 .AsSingle();
         }
     }

@@ -17,7 +17,7 @@ using Color = UnityEngine.Color;
 namespace Obneria.Installers
 {
 
-    public class ObneriaInstaller : MonoInstaller
+    public class ObneriaInstaller : WindowsInstaller
     {
         [Inject] private Windows _windows;
 
@@ -187,38 +187,6 @@ namespace Obneria.Installers
             Container.BindInstance(_roomController).AsSingle();
             
             Container.BindInterfacesAndSelfTo<RoomController.Transitions>()
-                .AsSingle();
-        }
-
-        /// <summary>
-        /// Binds the starting IUx only for CodePoint&lt;T&gt;. NonLazy makes CodePoint be built as
-        /// soon as the container starts.
-        /// </summary>
-        private void EnterTo<T>() where T : IUx
-        {
-            Container.Bind<IUx>()
-                .To<T>()
-                .WhenInjectedInto<CodePoint<T>>();
-
-            Container.Bind<CodePoint<T>>()
-                .To<CodePoint<T>>()
-                .AsSingle()
-                .NonLazy();
-        }
-
-        /// <summary>
-        /// The raw prefab is visible only to WindowsViewFactory&lt;T&gt;. Everyone else who asks
-        /// for T gets one shared instance built by that factory.
-        /// </summary>
-        private void BindWindow<T>(T prefab)
-            where T : Object
-        {
-            Container.Bind<T>()
-                .FromMethod(x => prefab)
-                .WhenInjectedInto<WindowsViewFactory<T>>();
-
-            Container.Bind<T>()
-                .FromFactory<WindowsViewFactory<T>>()
                 .AsSingle();
         }
     }
