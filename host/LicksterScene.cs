@@ -21,14 +21,11 @@ namespace Host
 
         public static void Build()
         {
-            var camera = B.Obj("Main Camera");
-            camera.tag = "MainCamera";
-            camera.transform.position = new Vector3(0f, 0f, -10f);
-            B.Add<Camera>(camera).orthographicSize = 9.6f;
+            B.Camera();
 
             var ui = B.Add<UIRoot>(B.Obj("UIRoot"), "_manualHeight", Height);
-            Player<AudioPlayer>("AudioPlayer");
-            Player<MusicPlayer>("MusicPlayer");
+            B.Player<AudioPlayer>("AudioPlayer");
+            B.Player<MusicPlayer>("MusicPlayer");
 
             var ease = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
             var windows = new WindowsPrefabs
@@ -50,9 +47,7 @@ namespace Host
                 "_popUp", new L.PopUp.Settings { Ease = ease, Duration = 0.4f },
                 "_playMode", new PlayModeView.Settings { EaseBegin = ease, Ease = ease, LickingSounds = Clips("lick", 3), Oh = Clips("oh", 1), OhYeah = Clips("oh_yeah", 1) },
                 "_music", new MusicPlayer.Settings { Themes = Clips("theme", 2, 60f) });
-            var advertise = B.Asset<AdvertiseSettingsInstaller>(
-                "_videoSettings", new Acme.Ad.AdVideoProvider.Settings(),
-                "_interstitialSettings", new Acme.Ad.AdInterstitialProvider.Settings());
+            var advertise = B.AdvertiseSettings();
 
             var context = B.Obj("SceneContext");
             var scene = B.Add<SceneContext>(context);
@@ -61,13 +56,6 @@ namespace Host
             scene.Installers.Add(B.Add<AdvertiseInstaller>(context));
             scene.Installers.Add(B.Add<LicksterInstaller>(context, "_interface", ui,
                 "_buttonSettings", new global::Widgets.Button.Settings { SoundOnPressed = B.Clip("click", 0.1f) }));
-        }
-
-        private static void Player<T>(string name) where T : Component
-        {
-            var go = B.Obj(name);
-            B.Add<AudioSource>(go);
-            B.Add<T>(go);
         }
 
         private static AudioClip[] Clips(string name, int count, float seconds = 0.5f) =>

@@ -29,18 +29,11 @@ namespace Host
 
         public static void Build()
         {
-            var camera = B.Obj("Main Camera");
-            camera.tag = "MainCamera";
-            camera.transform.position = new Vector3(0f, 0f, -10f);
-            B.Add<Camera>(camera).orthographicSize = 9.6f;
+            B.Camera();
 
             var ui = B.Add<UIRoot>(B.Obj("UIRoot"));
-            var audio = B.Obj("AudioPlayer");
-            B.Add<AudioSource>(audio);
-            B.Add<AudioPlayer>(audio);
-            var music = B.Obj("MusicPlayer");
-            B.Add<AudioSource>(music);
-            B.Add<MusicPlayer>(music);
+            B.Player<AudioPlayer>("AudioPlayer");
+            B.Player<MusicPlayer>("MusicPlayer");
 
             var game = B.Obj("Game");
             B.Add<GameRoom>(game);
@@ -68,9 +61,7 @@ namespace Host
                 "_buttonSettings", new global::Widgets.Button.Settings { SoundOnPressed = B.Clip("click", 0.1f) },
                 "_musicSettings", new MusicPlayer.Settings { Themes = new[] { B.Clip("theme_1", 60f), B.Clip("theme_2", 60f) } },
                 "_audioSettings", new AudioPlayer.Settings());
-            var advertise = B.Asset<AdvertiseSettingsInstaller>(
-                "_videoSettings", new Acme.Ad.AdVideoProvider.Settings(),
-                "_interstitialSettings", new Acme.Ad.AdInterstitialProvider.Settings());
+            var advertise = B.AdvertiseSettings();
 
             var context = B.Obj("SceneContext");
             var scene = B.Add<SceneContext>(context);
