@@ -122,7 +122,13 @@ namespace Backpack
 				// from Settings.Size.
 				Cells = container.Cells;
 				// The serializer writes an empty cell's null item as a blank one; such cells are empty again.
-				foreach (var cell in Cells) if (cell.Quantity == 0) cell.Reset();
+				foreach (var cell in Cells)
+				{
+					if (cell.Quantity == 0)
+					{
+						cell.Reset();
+					}
+				}
 			}
 		}
 

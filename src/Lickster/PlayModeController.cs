@@ -257,9 +257,9 @@ namespace Lickster
                 // The floored increment is added first and then raised by 0.1, capped at 10, so
                 // the points per good gesture climb from 3 toward 10 in whole steps.
                 Score += Mathf.FloorToInt(_scoreIncrement);
-                _scoreIncrement = Mathf.Min(_scoreIncrement + 0.1f, 10);
                 _view.Good();
                 _view.AddScore(Mathf.FloorToInt(_scoreIncrement));
+                _scoreIncrement = Mathf.Min(_scoreIncrement + 0.1f, 10);
                 _speed += 5;
             }
             else

@@ -216,6 +216,10 @@ namespace Games.Tests
             Open("Shop");
             Assert.Contains("Shop(Clone)", Screen);
             Assert.DoesNotContain("Menu(Clone)", Screen);
+            Open("Back");
+            Assert.DoesNotContain("Shop(Clone)", Screen);
+            Open("Play");
+            Assert.Contains("Name(Clone)", Screen);
         }
 
         [Theory]
@@ -238,11 +242,14 @@ namespace Games.Tests
         {
             Start();
             Round();
-            for (var i = 1; i <= 5; i++)
+            for (var i = 1; i <= 11; i++)
             {
                 Hit();
                 Assert.Equal(3 * i, Score());
             }
+            // The floating label shows the points the swipe added, also at the eleventh, after which they become 4.
+            Assert.Contains("ScorePlus(Clone) \"+3\"", Screen);
+            Assert.DoesNotContain("\"+4\"", Screen);
             EndRound();
             Open("Body/Again");
             Hit();

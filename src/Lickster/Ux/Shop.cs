@@ -1,10 +1,11 @@
 using Acme.Gui;
 using UnityEngine;
+using Zenject;
 
 namespace Lickster.Ux
 {
     /// <summary>
-    /// Builds the shop view but attaches no listeners, so its buttons do nothing.
+    /// Shop screen: play starts a round and back returns to the menu; the field's text is not kept.
     /// </summary>
     public sealed class Shop : UxManager
     {
@@ -21,10 +22,20 @@ namespace Lickster.Ux
 
         public override void Listen()
         {
+            _view.Listen(_transitions.Game.Fire, _transitions.Menu.Fire, text => { });
         }
 
         public class Transitions
         {
+            public readonly OpenSignal<Game>             Game;
+            public readonly OpenSignal<Menu>             Menu;
+
+            [Inject]
+            public Transitions(WindowManager window)
+            {
+                Menu = window.Window<Menu>();
+                Game = window.Window<Game>();
+            }
         }
     }
 }
