@@ -57,7 +57,7 @@ namespace Host
             var settings = B.Asset<ObneriaSettings>(
                 "_windows", MakeWindows(),
                 "_roomsData", B.Asset<RoomsData>("_levels", levels),
-                "_tipsData", B.Asset<TipsData>("_tips", new[] { "Look around", "Tap everything" }),
+                "_tipsData", B.Asset<TipsData>(),
                 "_buttonSettings", new global::Widgets.Button.Settings { SoundOnPressed = B.Clip("click", 0.1f) },
                 "_musicSettings", new MusicPlayer.Settings { Themes = new[] { B.Clip("theme_1", 60f), B.Clip("theme_2", 60f) } },
                 "_audioSettings", new AudioPlayer.Settings());

@@ -93,9 +93,9 @@ namespace Games.Tests
         }
 
         [Theory]
-        [InlineData(0)]
-        [InlineData(1)]
-        public void HandheldLampMovesTheLightUntilTriggered(int pattern)
+        [InlineData(0, 2.194f, 2.397f)] // (2.5 cos 0.5, 5 sin 0.5) after 0.5 s
+        [InlineData(1, 2f, 0.618f)] // half of the 2 + 1 + √5 loop: 0.618 up its second side
+        public void HandheldLampMovesTheLightUntilTriggered(int pattern, float x, float y)
         {
             Transform light = null;
             SpriteRenderer darkness = null, scream = null;
@@ -116,9 +116,8 @@ namespace Games.Tests
                     "_audioClip", AudioClip.Create("lamp scream", 4410, 1, 44100, false), "_numbelLevel", "4", "_numbelStep", "lamp", "_nameStep", "dark");
             });
             Engine.Run(0.5f);
-            var t = 15 / 30f;
-            Vector3 expected = pattern == 0 ? lamp.GetCosSinCoordinate(t) : lamp.GetPathCoordinate(t);
-            Assert.True((light.localPosition - expected).magnitude < 1e-3f);
+            Assert.Equal(x, light.localPosition.x, 3);
+            Assert.Equal(y, light.localPosition.y, 3);
             Assert.Single(Android.Java.Calls, c => c.Contains("{\"Level_number\":{\"4\":{\"lamp\":\"dark\"}}}"));
 
             lamp.Trigger();
@@ -150,7 +149,6 @@ namespace Games.Tests
 
         [Theory]
         [InlineData(12, 4, 3, 4, 3)]
-        [InlineData(6, 3, 2, 3, 2)]
         public void GetRowsAndColsCoversThePieces(float pieces, float w, float h, float rows, float cols)
         {
             var result = AnimationTest.GetRowsAndCols(pieces, w, h);

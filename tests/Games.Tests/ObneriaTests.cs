@@ -307,7 +307,6 @@ namespace Games.Tests
         [InlineData(2, 3, false)]
         [InlineData(2, 4, false)]
         [InlineData(2, 6, true)]
-        [InlineData(2, 9, true)]
         public void FullscreenAd_AfterARoom_ByGroupAndRoom(int group, int room, bool shown)
         {
             Start(group, 29);

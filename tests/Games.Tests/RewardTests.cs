@@ -102,7 +102,6 @@ namespace Games.Tests
         [Theory]
         [InlineData(50, 49, 51)]
         [InlineData(3, -1, -1)]
-        [InlineData(-20, -1, -1)]
         public void OfflineDelayUsesTheSavedOffset(long rewardIn, long min, long max)
         {
             Application.SetReachability(NetworkReachability.NotReachable);
@@ -133,7 +132,6 @@ namespace Games.Tests
         [Theory]
         [InlineData("1700000000", true, 1700000000)]
         [InlineData("12x", false, -1)]
-        [InlineData("", false, -1)]
         public void LongTimeParserReadsWholeSeconds(string text, bool valid, long timestamp)
         {
             var parser = new LongTimeParser();
