@@ -1,5 +1,4 @@
 using System;
-using Common;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -18,22 +17,18 @@ namespace Games.Tests
         [InlineData(true, 1f, 0, 1, 0f)]
         public void SliderFiresWhenDraggedFarEnough(bool falling, float toX, int fired, int failed, float endX)
         {
-            var slider = Place.Load(() =>
+            var slider = Place.Room(r =>
             {
-                Place.Context();
-                var box = Place.Go("Constrain").AddComponent<BoxCollider2D>();
+                var box = Place.Go("Constrain", r).AddComponent<BoxCollider2D>();
                 box.size = new Vector2(4, 0.1f);
-                var go = Place.Go("Slider");
+                var go = Place.Go("Slider", r);
                 go.AddComponent<BoxCollider2D>();
                 var s = falling ? Place.Set(go.AddComponent<FallingObject>(), "_duration", 0.3f) : go.AddComponent<SliderInput>();
-                return Place.Set(s, "_constrain", box, "_triggerValue", 0.4f);
-            });
+                Place.Set(s, "_constrain", box, "_triggerValue", 0.4f);
+            }).GetComponentInChildren<SliderInput>();
             var success = Place.Counter(slider, "_event");
             var fail = falling ? Place.Counter(slider, "_failEvent") : () => 0;
-            Place.Pointer(0, 0, true);
-            Place.Pointer(toX / 2, 0, true);
-            Place.Pointer(toX, 0, true);
-            Place.Pointer(toX, 0, false);
+            new Host.Driver().Swipe(0, 0, toX, 0);
             Engine.Run(0.5f);
             Assert.Equal((fired, failed), (success(), fail()));
             Assert.Equal(new Vector3(endX, 0, 0), slider.transform.position);
@@ -51,14 +46,8 @@ namespace Games.Tests
         [Fact]
         public void QuestSoundPlaysThroughTheAudioPlayer()
         {
-            var sound = Place.Load(() =>
-            {
-                Place.Context();
-                var audio = Place.Go("Audio");
-                audio.AddComponent<AudioSource>();
-                audio.AddComponent<AudioPlayer>();
-                return Place.Set(Place.Go("Sound").AddComponent<QuestSound>(), "_clip", AudioClip.Create("knock", 4410, 1, 44100, false));
-            });
+            var sound = Place.Room(r => Place.Set(Place.Go("Sound", r).AddComponent<QuestSound>(), "_clip", AudioClip.Create("knock", 4410, 1, 44100, false)))
+                .GetComponentInChildren<QuestSound>();
             sound.PlaySound();
             Assert.True(Printed("[audio] one-shot knock"));
         }
