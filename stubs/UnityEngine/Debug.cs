@@ -19,7 +19,7 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             Write(LogType.Exception, "exception", exception.GetType().Name + ": " + exception.Message,
-                string.Join("\n", (exception.StackTrace ?? "").Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains(" InvokeStub_"))));
+                string.Join("\n", (exception.StackTrace ?? "").Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains(" System.RuntimeMethodHandle.") && !l.Contains(" InvokeStub_"))));
         }
 
         private static string Text(object message) => message == null ? "Null" : message.ToString();
