@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public static void SetPointer(Vector3 screenPosition, bool pressed)
         {
-            _position = screenPosition;
+            _position = new Vector3(screenPosition.x, screenPosition.y, 0f);
             _pressed = pressed;
         }
 

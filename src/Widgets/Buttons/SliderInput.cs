@@ -51,7 +51,6 @@ namespace Widgets.Buttons
             // pointer.
             Vector3 objPosition = Camera.main.ScreenToWorldPoint(position) + _offset;
             objPosition = ClampPositionCollider(objPosition);
-            objPosition.z = transform.position.z;
 
             transform.position = objPosition;
         }
