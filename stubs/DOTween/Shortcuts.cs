@@ -51,10 +51,10 @@ namespace DG.Tweening
             return new Tweener(target, duration, () => from = target.localScale, p => target.localScale = Lerp.V(from, to, p));
         }
 
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             var from = Vector3.zero;
-            return new Tweener(target, duration, () => from = target.position, p => target.position = Lerp.V(from, endValue, p, snapping));
+            return new Tweener(target, duration, () => from = target.position, p => target.position = Lerp.V(from, endValue, p));
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)

@@ -8,7 +8,7 @@ namespace DG.Tweening
     public delegate void TweenCallback();
     public delegate void TweenCallback<in T>(T value);
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
+    public enum Ease { Unset, Linear, InSine, OutSine, InQuad, OutQuad, InBack }
 
     public abstract class Tween
     {
@@ -103,25 +103,14 @@ namespace DG.Tweening
         {
             if (Curve != null && Curve.keys.Length > 0) return Curve.Evaluate(t);
             if (t >= 1f) return 1f;
-            const float s = 1.70158f, s2 = s * 1.525f;
+            const float s = 1.70158f;
             switch (Curve != null ? Ease.Linear : EaseType)
             {
                 case Ease.Linear: return t;
                 case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
                 case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Math.PI * t) - 1f);
                 case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: t -= 1f; return t * t * t + 1f;
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : (t - 1f) * (2f * t - 2f) * (2f * t - 2f) + 1f;
                 case Ease.InBack: return t * t * ((s + 1f) * t - s);
-                case Ease.OutBack: t -= 1f; return t * t * ((s + 1f) * t + s) + 1f;
-                case Ease.InOutBack:
-                    t *= 2f;
-                    if (t < 1f) return 0.5f * (t * t * ((s2 + 1f) * t - s2));
-                    t -= 2f;
-                    return 0.5f * (t * t * ((s2 + 1f) * t + s2) + 2f);
                 default: return -t * (t - 2f); // OutQuad, also the default ease (Unset)
             }
         }

@@ -39,8 +39,6 @@ namespace UnityEngine
             set => _keys = (value ?? new Keyframe[0]).OrderBy(k => k.time).ToArray();
         }
 
-        public int length => _keys == null ? 0 : _keys.Length;
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             var tangent = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
@@ -65,8 +63,6 @@ namespace UnityEngine
             while (time >= _keys[i + 1].time)
                 i++;
             Keyframe a = _keys[i], b = _keys[i + 1];
-            if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent))
-                return a.value;
             float dt = b.time - a.time, s = (time - a.time) / dt, s2 = s * s, s3 = s2 * s;
             return (2f * s3 - 3f * s2 + 1f) * a.value + (s3 - 2f * s2 + s) * dt * a.outTangent
                 + (-2f * s3 + 3f * s2) * b.value + (s3 - s2) * dt * b.inTangent;

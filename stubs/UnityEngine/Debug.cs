@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(LogType.Log, "log", Text(message), null);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, "warning", Text(message), null);
         public static void LogError(object message) => Write(LogType.Error, "error", Text(message), null);
 

@@ -13,15 +13,11 @@ namespace UnityEngine
 
         public static void InitState(int seed) => _random = new System.Random(seed);
 
-        public static float value => (float)_random.NextDouble();
-
         public static int Range(int minInclusive, int maxExclusive)
         {
             if (minInclusive == maxExclusive)
                 return minInclusive;
             return minInclusive < maxExclusive ? _random.Next(minInclusive, maxExclusive) : _random.Next(maxExclusive + 1, minInclusive + 1);
         }
-
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
     }
 }

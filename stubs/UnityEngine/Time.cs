@@ -6,11 +6,10 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeScale { get; set; } = 1f;
 
         internal static void Advance(float dt)
         {
-            deltaTime = dt * timeScale;
+            deltaTime = dt;
             time += deltaTime;
             realtimeSinceStartup += dt;
         }
@@ -18,7 +17,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             deltaTime = time = realtimeSinceStartup = 0;
-            timeScale = 1f;
         }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
         public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
-        public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
 
         public void SetParent(Transform p) => SetParent(p, true);
