@@ -12,14 +12,13 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(LogType.Log, "log", Text(message), null);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, "warning", Text(message), null);
         public static void LogError(object message) => Write(LogType.Error, "error", Text(message), null);
 
         public static void LogException(Exception exception)
         {
             Write(LogType.Exception, "exception", exception.GetType().Name + ": " + exception.Message,
-                string.Join("\n", (exception.StackTrace ?? "").Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains(" InvokeStub_"))));
+                string.Join("\n", (exception.StackTrace ?? "").Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains(" System.RuntimeMethodHandle.") && !l.Contains(" InvokeStub_"))));
         }
 
         private static string Text(object message) => message == null ? "Null" : message.ToString();
