@@ -5,6 +5,7 @@ using System.Linq;
 using Acme.Ad;
 using Acme.Advertise;
 using Acme.Advertise.Enums;
+using Acme.Advertise.Interfaces;
 using Acme.Advertise.Mock;
 using Acme.NativeAdvertising;
 using Android;
@@ -174,6 +175,7 @@ namespace Games.Tests
             var result = AdvertiseResult.Ok;
             Assert.Equal(AdvertiseResult.NoInternet, paid.Show(AdvertiseKind.Fullscreen, r => result = r));
             Assert.Equal(AdvertiseResult.NoInternet, result);
+            Assert.Equal(AdvertiseResult.NoInternet, ((IAdvertiseManager)paid).Show(AdvertiseKind.Fullscreen));
             Assert.Equal(AdvertiseResult.NoInternet, paid.Preload(AdvertiseKind.Video));
             Assert.DoesNotContain(Java.Calls, c => c.StartsWith("com.acme.sdk.AdInterstitial") || c.StartsWith("com.acme.sdk.AdVideo.Preload"));
         }

@@ -48,11 +48,11 @@ namespace Acme.Advertise
 
         public AdvertiseResult Show(AdvertiseKind advertise, Action<AdvertiseResult> onComplete)
         {
-            // Without a network, the callback runs with NoInternet and the same value is returned,
-            // so onComplete must not be null here.
+            // Without a network, the callback, when given, runs with NoInternet and the same value
+            // is returned.
             if (!HasInternet)
             {
-                onComplete(AdvertiseResult.NoInternet);
+                onComplete?.Invoke(AdvertiseResult.NoInternet);
                 return AdvertiseResult.NoInternet;
             }
             // During cooldown the callback is not called; callers must read the returned
