@@ -250,5 +250,13 @@ namespace Games.Tests
             Assert.Contains("acme.sdk.Native.click(1)", Java.Calls);
             Assert.Contains("acme.sdk.Native.itVisible(4)", Java.Calls);
         }
+
+        [Fact]
+        public void NativeAdsBeforeAnyLoadGiveNoneThenTheFirst()
+        {
+            var sdk = new NativeSdk();
+            Assert.Null(sdk.Get());
+            Assert.Equal(0, sdk.Get().Id);
+        }
     }
 }

@@ -83,9 +83,9 @@ namespace Acme.NativeAdvertising
 
         public NativeAdvertiseData Get()
         {
-            // Fills the local cache first, up to five ads or the native total if smaller; GetNew
-            // may return null when nothing is ready.
-            if (_advertise.Count < Mathf.Min(Cache, Available))
+            // Fills the local cache first, up to five ads or the native total if smaller, and
+            // always while it is empty; GetNew may return null when nothing is ready.
+            if (_advertise.Count < Mathf.Min(Cache, Available) || _advertise.Count == 0)
                 return GetNew();
 
             long timestamp = GetTimestamp();
