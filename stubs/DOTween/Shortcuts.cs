@@ -42,6 +42,12 @@ namespace DG.Tweening
         public static T Play<T>(this T tween) where T : Tween => tween;
     }
 
+    public static class TweenExtensions
+    {
+        // Stops the tween where it is, without completing it.
+        public static void Kill(this Tween tween) => tween.Killed = true;
+    }
+
     public static class ShortcutExtensions
     {
         public static Tweener DOScale(this Transform target, float endValue, float duration)

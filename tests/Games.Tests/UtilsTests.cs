@@ -57,6 +57,11 @@ namespace Games.Tests
             installer.Di.Resolve<TradeSignal.UpdateCurrency>().Fire(4000);
             Engine.Run(1f);
             Assert.Equal("4000", installer.Label.Text);
+            installer.Di.Resolve<TradeSignal.UpdateCurrency>().Fire(9000);
+            Engine.Run(0.1f);
+            installer.Di.Resolve<TradeSignal.UpdateCurrency>().Fire(4000);
+            Engine.Run(3f);
+            Assert.Equal("4000", installer.Label.Text);
         }
 
         [Fact]

@@ -16,6 +16,7 @@ namespace Acme.Trade.UI
 		[SerializeField] private float _perSecond = 2500;
         
 		private float _balance;
+		private Tween _tween;
 		
 		private ILabel _label;
 		private TradeSignal.UpdateCurrency _currencyUpdate;
@@ -45,7 +46,9 @@ namespace Acme.Trade.UI
 			// Half a second plus time proportional to the change; 5000 coins at 2500 per second
 			// takes 2.5 s.
 			float time = 0.5f + Mathf.Abs(_balance - value) / _perSecond;
-			DOVirtual.Float(_balance, value, time, Redraw).SetEase(Ease.OutSine);
+			// A count still running stops here, so only the newest balance is drawn.
+			_tween?.Kill();
+			_tween = DOVirtual.Float(_balance, value, time, Redraw).SetEase(Ease.OutSine);
 		}
 
 		public void Redraw(float value)
