@@ -67,8 +67,9 @@ namespace Acme.Ad
         public string FromDictionaryToJson(Dictionary<string, string> dictionary)
         {
             // Each pair becomes "key":"value", joined by commas: {a:1, b:2} gives
-            // {"a":"1","b":"2"}, and an empty dictionary gives {}.
-            var entries = dictionary.Select(kvp => string.Format("\"{0}\":\"{1}\"", kvp.Key, kvp.Value)).ToArray();
+            // {"a":"1","b":"2"}, and an empty dictionary gives {}. Backslashes and quotes are escaped.
+            Func<string, string> escape = text => text?.Replace("\\", "\\\\").Replace("\"", "\\\"");
+            var entries = dictionary.Select(kvp => string.Format("\"{0}\":\"{1}\"", escape(kvp.Key), escape(kvp.Value))).ToArray();
             return "{" + string.Join(",", entries) + "}";
         }
 
