@@ -37,8 +37,8 @@ namespace Acme.Timestamps
 
         public long Timestamp
         {
-            // Adds the seconds since the fetch, truncated to whole seconds.
-            get { return _timestamp + (long)(Time.realtimeSinceStartup - _timeSinceStartup); }
+            // Adds the seconds since the fetch, truncated to whole seconds; -1 (unknown) stays -1.
+            get { return _timestamp == -1 ? -1 : _timestamp + (long)(Time.realtimeSinceStartup - _timeSinceStartup); }
             
             private set { _timestamp = value; }
         }
