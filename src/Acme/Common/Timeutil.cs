@@ -49,8 +49,9 @@ namespace Acme.Common
             if (!string.IsNullOrEmpty(http.text) && string.IsNullOrEmpty(http.error))
             {
 	            int seconds = 0;
-	            // A failed parse reports 0, not -1.
-	            int.TryParse(http.text, out seconds);
+	            // A failed parse reports -1, as a failed request does.
+	            if (!int.TryParse(http.text, out seconds))
+		            seconds = -1;
                 onGetTime(seconds);
             }
             else
