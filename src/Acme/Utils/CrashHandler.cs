@@ -29,9 +29,13 @@ namespace Acme.Utils
 
         public void Tick()
         {
-            while (_messages.Count > 0 && _stackTrace.Count > 0)
+            // HandleException may run on another thread, so both sides lock the queues.
+            lock (_messages)
             {
-                SendCrash(_messages.Dequeue(), _stackTrace.Dequeue());
+                while (_messages.Count > 0 && _stackTrace.Count > 0)
+                {
+                    SendCrash(_messages.Dequeue(), _stackTrace.Dequeue());
+                }
             }
         }
         
@@ -55,15 +59,18 @@ namespace Acme.Utils
             if (type != LogType.Exception)
                 return;
 
-            // Deduplicates by stack trace, so one crash site is reported once per session.
-            if (_cacheHandledExceptions.Contains(stackTraceString))
-                return;
+            lock (_messages)
+            {
+                // Deduplicates by stack trace, so one crash site is reported once per session.
+                if (_cacheHandledExceptions.Contains(stackTraceString))
+                    return;
 
-            _cacheHandledExceptions.Add(stackTraceString);
+                _cacheHandledExceptions.Add(stackTraceString);
             
-            // Messages and stack traces are enqueued in pairs and dequeued in the same order.
-            _messages.Enqueue(type + ":" + message);
-            _stackTrace.Enqueue(stackTraceString);
+                // Messages and stack traces are enqueued in pairs and dequeued in the same order.
+                _messages.Enqueue(type + ":" + message);
+                _stackTrace.Enqueue(stackTraceString);
+            }
         }
 
         private void SendCrash(string message, string stackTrace)
