@@ -27,7 +27,7 @@ namespace Cola.Components
 		private void OnEnable()
 		{
 			// The 2D collider is used only when no 3D collider is present; otherwise _collider
-			// stays null.
+			// stays null and Overlap returns false.
 			if (GetComponent<Collider>() == null)
 			{
 				_collider = GetComponent<Collider2D>();
@@ -37,7 +37,7 @@ namespace Cola.Components
 
 		public bool Overlap(Vector2 point)
 		{
-			return _collider.OverlapPoint(point);
+			return _collider != null && _collider.OverlapPoint(point);
 		}
 
 		public void Interact()
