@@ -22,6 +22,19 @@ namespace Backpack
 			var item = _database.Get(value);
 			var size = item.Parametres.StackSize;
 
+			// The room check up front, as in Remove, keeps a put that does not fit from changing any
+			// cell: partial stacks of the type (stackable only) and empty cells count.
+			var room = 0;
+			for (int i = 0, length = Container.Length; i < length; i++)
+			{
+				var cell = Container.Cells[i];
+				room += cell.IsEmpty() ? size : item.Parametres.Stackable && cell.Contains(value) ? Math.Max(size - cell.Quantity, 0) : 0;
+			}
+			if (room < count)
+			{
+				return false;
+			}
+
 			if (item.Parametres.Stackable)
 			{
 				for (int i = 0, length = Container.Length; i < length; i++)
@@ -55,8 +68,7 @@ namespace Backpack
 			{
 				if (Container.Cells[i].IsEmpty())
 				{
-					// Overflow fills whole empty cells; if the cells run out the result is false,
-					// yet the stacks already filled stay changed.
+					// Overflow fills whole empty cells; the room check above makes sure they suffice.
 					if (count > size)
 					{
 						count -= size;

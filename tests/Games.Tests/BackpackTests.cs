@@ -76,10 +76,13 @@ namespace Games.Tests
             Assert.True(stack.Put(Wood, 6));
             Assert.Equal("wood10,wood3,-", Show(stack));
             Assert.False(stack.Put(Stone, 4));
+            Assert.Equal("wood10,wood3,-", Show(stack));
+            Assert.True(stack.Put(Stone, 3));
+            Assert.False(stack.Put(Wood, 8));
             Assert.Equal("wood10,wood3,stone3", Show(stack));
             Assert.False(stack.Put(Item.None) || stack.Put(Wood, 0));
             Assert.Equal(13, stack.Count(Wood));
-            Assert.Equal(2, fired);
+            Assert.Equal(3, fired);
         }
 
         [Fact]
