@@ -12,23 +12,25 @@ namespace Games.Tests
     public class WidgetTests : World
     {
         [Theory]
-        [InlineData(false, 2f, 1, 0, 2f)]
-        [InlineData(true, 2f, 1, 0, 2f)]
-        [InlineData(true, 1f, 0, 1, 0f)]
-        public void SliderFiresWhenDraggedFarEnough(bool falling, float toX, int fired, int failed, float endX)
+        [InlineData(false, 0f, 2f, 1, 0, 2f)]
+        [InlineData(true, 0f, 2f, 1, 0, 2f)]
+        [InlineData(true, 0f, 1f, 0, 1, 0f)]
+        [InlineData(false, 1f, 4f, 1, 0, 3f)]
+        public void SliderFiresWhenDraggedFarEnough(bool falling, float railX, float toX, int fired, int failed, float endX)
         {
             var slider = Place.Room(r =>
             {
-                var box = Place.Go("Constrain", r).AddComponent<BoxCollider2D>();
+                var rail = Place.Go("Rail", r, railX).transform;
+                var box = Place.Go("Constrain", rail).AddComponent<BoxCollider2D>();
                 box.size = new Vector2(4, 0.1f);
-                var go = Place.Go("Slider", r);
+                var go = Place.Go("Slider", rail);
                 go.AddComponent<BoxCollider2D>();
                 var s = falling ? Place.Set(go.AddComponent<FallingObject>(), "_duration", 0.3f) : go.AddComponent<SliderInput>();
                 Place.Set(s, "_constrain", box, "_triggerValue", 0.4f);
             }).GetComponentInChildren<SliderInput>();
             var success = Place.Counter(slider, "_event");
             var fail = falling ? Place.Counter(slider, "_failEvent") : () => 0;
-            new Host.Driver().Swipe(0, 0, toX, 0);
+            new Host.Driver().Swipe(railX, 0, toX, 0);
             Engine.Run(0.5f);
             Assert.Equal((fired, failed), (success(), fail()));
             Assert.Equal(new Vector3(endX, 0, 0), slider.transform.position);

@@ -103,10 +103,12 @@ namespace Widgets.Buttons
         
         private Vector3 ClampPositionCollider(Vector3 position)
         {
-           // Clamps to the box centred on the constraint's local position, using half its size
-           // each way.
-           position.x = Mathf.Clamp(position.x, _constrain.transform.localPosition.x - _constrain.size.x / 2, _constrain.transform.localPosition.x + _constrain.size.x / 2);
-           position.y = Mathf.Clamp(position.y, _constrain.transform.localPosition.y - _constrain.size.y / 2, _constrain.transform.localPosition.y + _constrain.size.y / 2);
+           // Clamps to the constraint's box in world space: half its size each way from its
+           // position, through its transform, so a moved or scaled parent counts.
+           var min = _constrain.transform.TransformPoint(-_constrain.size / 2);
+           var max = _constrain.transform.TransformPoint(_constrain.size / 2);
+           position.x = Mathf.Clamp(position.x, min.x, max.x);
+           position.y = Mathf.Clamp(position.y, min.y, max.y);
 
            return position;
         }
