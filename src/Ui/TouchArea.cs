@@ -39,7 +39,11 @@ namespace Ui
 
         private void Start()
         {
-            _region = GetComponent<Collider>();
+            // A region set in the inspector is kept; otherwise the own collider, if any, is taken.
+            if (_region == null)
+            {
+                _region = GetComponent<Collider>();
+            }
             _rectTransform = GetComponent<RectTransform>();
             _eventSystem = EventSystem.current;
         }

@@ -147,6 +147,19 @@ namespace Games.Tests
             Assert.Equal(new[] { 1, drags, 2, clicks }, counts);
         }
 
+        [Theory]
+        [InlineData(typeof(Ui.TouchArea))]
+        [InlineData(typeof(Ui.UiTouchArea))]
+        public void TouchAreaHitTestsTheRegionSetOnIt(Type type)
+        {
+            var (area, counts) = Area(type);
+            Place.Set(area, "_region", new GameObject("Region").AddComponent<Collider>());
+            Place.Pointer(0, 0, true);
+            Place.Pointer(0, 0, false);
+            // No 3D ray strikes the region here, so the press is no hit: only the release is told.
+            Assert.Equal(new[] { 0, 0, 1, 0 }, counts);
+        }
+
         [Fact]
         public void ResetDraggingEndsTheDrag()
         {
