@@ -63,6 +63,8 @@ namespace Backpack
 			}
 			else if (_quantity < 0)
 			{
+				// Too many asked: the quantity is put back before the throw, so the cell is unchanged.
+				_quantity += count;
 				throw new Exception(string.Format("Not enough of items" + Quantity + "/" + count));
 			}
 		}
