@@ -58,8 +58,8 @@ namespace Backpack
 		}
 
 		/// <summary>
-		/// Cancelling a product returns all of its ingredients scaled by the remaining Amount; Pop
-		/// then picks the next head.
+		/// Cancelling a product returns all of its ingredients scaled by the remaining Amount; when
+		/// it was the head, Pop then picks the next head, else the head's progress goes on.
 		/// </summary>
 		public void Dequeue(int index = 0)
 		{
@@ -73,7 +73,10 @@ namespace Backpack
 					_container.Put(ingredient.Thing, ingredient.Amount * product.Amount);
 				}
 			}
-			Pop();
+			if (index == 0)
+			{
+				Pop();
+			}
 		}
 
 		private void Pop()
