@@ -2,8 +2,8 @@
  * Inspector-driven preview of an appear animation. Ticking the play box makes the next Update
  * reset the sprite to zero scale, no rotation and transparent white. It then runs a DOTween
  * sequence that scales the sprite to 1, rotates it to 180 degrees on z and fades it to opaque
- * white, all at once. It also holds a helper that works out a grid size from a piece count and a
- * width and height.
+ * white, each after its own delay. It also holds a helper that works out a grid size from a piece
+ * count and a width and height.
  */
 using UnityEngine;
 
@@ -42,11 +42,11 @@ namespace Abc
                 _sprite.transform.localRotation = Quaternion.identity;
                 _sprite.color = new Color(1, 1, 1, 0);
 
-                // Inserting every tween at time 0 runs all three in parallel, each with its own
-                // duration and curve.
-                animation.Insert(0, _sprite.transform.DOScale(1, _scale.Duration).SetEase(_scale.Ease));
-                animation.Insert(0, _sprite.transform.DORotate(new Vector3(0,0,180), _rotation.Duration).SetEase(_rotation.Ease));
-                animation.Insert(0, _sprite.DOColor(Color.white, _color.Duration).SetEase(_color.Ease));
+                // Inserting every tween at its own Delay runs all three in parallel, each with its
+                // own delay, duration and curve.
+                animation.Insert(_scale.Delay, _sprite.transform.DOScale(1, _scale.Duration).SetEase(_scale.Ease));
+                animation.Insert(_rotation.Delay, _sprite.transform.DORotate(new Vector3(0,0,180), _rotation.Duration).SetEase(_rotation.Ease));
+                animation.Insert(_color.Delay, _sprite.DOColor(Color.white, _color.Duration).SetEase(_color.Ease));
                 
                 animation.Play();
             }
