@@ -51,9 +51,8 @@ namespace Cola.Components
 					_target.SetActive(false);
 					break;
 				case ActivationType.Toggle:
-					// Uses activeInHierarchy, so a target hidden by its parent is treated as
-					// inactive and is set active.
-					_target.SetActive(!_target.activeInHierarchy);
+					// Uses activeSelf, so a target hidden by its parent still toggles its own state.
+					_target.SetActive(!_target.activeSelf);
 					break;
 			}
 		}
