@@ -196,7 +196,7 @@ namespace Backpack
 		}
 
 		/// <summary>
-		/// Removes only one unit per occupied cell and fires no listeners.
+		/// Empties every occupied cell, clears the selection and fires the listeners.
 		/// </summary>
 		public void RemoveAll()
 		{
@@ -204,10 +204,11 @@ namespace Backpack
 			{
 				if (!Container.Cells[i].IsEmpty())
 				{
-					Container.Cells[i].Remove(1);
+					Container.Cells[i].Remove(Container.Cells[i].Quantity);
 				}
 				Deselect();
 			}
+			Container.Fire();
 		}
 	}
 }
