@@ -240,6 +240,17 @@ namespace Games.Tests
         }
 
         [Fact]
+        public void CompassLock_ClosedWhileTheBallMoves_TakesTheNextMoveWhenOpenedAgain()
+        {
+            Start();
+            Play(1);
+            Act("CompassLock");
+            Click("PointN");
+            Acts("Background CompassLock PointE");
+            Assert.Contains("/CompassOpen ", Screen);
+        }
+
+        [Fact]
         public void FinishingRoom30_ReturnsToTheMenu()
         {
             Start(max: 29);

@@ -37,7 +37,7 @@ namespace Obneria.Ui
             {
                 UIEventListenerHelper.UnlistenClick(p.gameObject);
             }
-            // A tween that finishes after Unlisten calls SetReady with _onReady null and throws.
+            // A tween that finishes after Unlisten reports to no one.
             _onReady = null;
         }
 
@@ -48,7 +48,10 @@ namespace Obneria.Ui
 
         public void SetReady()
         {
-            _onReady();
+            if (_onReady != null)
+            {
+                _onReady();
+            }
         }
 
         /// <summary>

@@ -44,6 +44,8 @@ namespace Obneria.Ux
         public override void Unlisten()
         {
             _levelStart.Unlisten(ResetPuzzle);
+            // A move still running ends unheard once the view is unlistened, so input opens here.
+            _ready = true;
             base.Unlisten();
         }
 
