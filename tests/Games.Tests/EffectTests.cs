@@ -61,7 +61,7 @@ namespace Games.Tests
             });
             var done = Place.Counter(move, "_event");
             move.Trigger();
-            Engine.Run(1.1f);
+            Engine.Run(0.6f);
             Assert.Equal(new Vector3(3, 2, 0), move.transform.position);
             Assert.Equal(1, done());
             move.RotateToAngle(90);

@@ -18,20 +18,21 @@ namespace Obneria.Components
         [SerializeField]
         private UnityEvent _event;
 
+        private Vector3 _startPosition;
+
         /// <summary>
-        /// Drives a 0-to-1 value over _duration; each step calls MoveToPosition.
+        /// Drives a 0-to-1 value over _duration with _ease; each step calls MoveToPosition.
         /// </summary>
         public void Trigger()
         {
-            DOVirtual.Float(0, 1, _duration, MoveToPosition);
+            _startPosition = transform.position;
+            DOVirtual.Float(0, 1, _duration, MoveToPosition).SetEase(_ease);
         }
 
         public void MoveToPosition(float complitance)
         {
-            // A new move tween is started on every update of the driving value.
-            transform
-                .DOMove(_targetPosition.position, _duration)
-                .SetEase(_ease);
+            // Each update of the driving value places the object that far along from its start.
+            transform.position = _startPosition + (_targetPosition.position - _startPosition) * complitance;
             
             // Fires the event once the driving value reaches 1.
             if (complitance >= 1)
