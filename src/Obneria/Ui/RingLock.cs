@@ -87,13 +87,13 @@ namespace Obneria.Ui
 
 		private void CheckMatch()
 		{
-			// eulerAngles.z is kept in 0..360, so a ring reading just under 360 does not count as
-			// a match.
-			if (Math.Abs(_outerRing.transform.eulerAngles.z) < 1e-1)
+			// eulerAngles.z is kept in 0..360, so it is taken about 0 for a ring reading just under
+			// 360 to match too.
+			if (Math.Abs(Math.IEEERemainder(_outerRing.transform.eulerAngles.z, 360)) < 1e-1)
 			{
-				if (Math.Abs(_middleRing.transform.eulerAngles.z) < 1e-1)
+				if (Math.Abs(Math.IEEERemainder(_middleRing.transform.eulerAngles.z, 360)) < 1e-1)
 				{
-					if (Math.Abs(_innerRing.transform.eulerAngles.z) < 1e-1)
+					if (Math.Abs(Math.IEEERemainder(_innerRing.transform.eulerAngles.z, 360)) < 1e-1)
 					{
 						D.Log("Solved!");
 						_onMatch();
