@@ -27,6 +27,7 @@ namespace Obneria.Ux
 		private readonly QuestSignal.LevelStart _levelStart;
 
 		private string _currentCode = String.Empty;
+		private bool _resetListened;
 
 		[Inject]
 		public CodeLockControllerOther(CodelockBase view, NavigationSignal.OnBack onBack, QuestSignal.OpenLock openLock,
@@ -43,16 +44,17 @@ namespace Obneria.Ux
 
 		public override void Listen()
 		{
-			// Subscribes only when the signal has no listeners, so repeated Listen calls do not
-			// subscribe twice.
+			// Subscribes only when not subscribed yet, so repeated Listen calls do not subscribe
+			// twice; level start is shared with other locks, so its own subscription is tracked.
 			if (_setPass.NumListeners == 0)
 			{
 				_setPass.Listen(SetPassword);
 			}
 
-			if (_levelStart.NumListeners == 0)
+			if (!_resetListened)
 			{
 				_levelStart.Listen(ResetPuzzle);
+				_resetListened = true;
 			}
 
 			if (!_solved)
@@ -89,6 +91,7 @@ namespace Obneria.Ux
 			_view.Reset();
 			// Unsubscribes after one run; the next Listen subscribes again.
 			_levelStart.Unlisten(ResetPuzzle);
+			_resetListened = false;
 		}
 
 		public void SetLock(LockTrigger trigger)
