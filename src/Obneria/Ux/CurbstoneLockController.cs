@@ -18,6 +18,7 @@ namespace Obneria.Ux
         LockTrigger _lock;
         string _code;
         string _currentCode = string.Empty;
+        bool _resetListened;
         
         private readonly NavigationSignal.OnBack _onBack;
         private readonly QuestSignal.LevelStart _levelStart;
@@ -40,11 +41,12 @@ namespace Obneria.Ux
                 _getLock.Fire(this);
             }
 
-            // Subscribes to level start only when no handler is attached, to avoid double
-            // subscription across repeated Listen calls.
-            if (_levelStart.NumHandlers == 0)
+            // Subscribes to level start only when this lock has not yet, to avoid double
+            // subscription across repeated Listen calls; other locks listen to it too.
+            if (!_resetListened)
             {
                 _levelStart.Listen(ResetPuzzle);
+                _resetListened = true;
             }
             _view.Listen(AddDigit, ResetCode, _onBack.Fire);
         }
@@ -68,9 +70,10 @@ namespace Obneria.Ux
             _lock.Reset();
             _currentCode = string.Empty;
             _view.Reset();
-            if (_levelStart.NumListeners > 0)
+            if (_resetListened)
             {
                 _levelStart.Unlisten(ResetPuzzle);
+                _resetListened = false;
             }
         }
         
