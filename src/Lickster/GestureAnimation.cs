@@ -67,6 +67,7 @@ namespace Lickster
 
             _effect.transform.localScale = new Vector3();
             _effect.transform.localRotation = Quaternion.identity;
+            _effect.color = new Color(1, 1, 1, 0);
         }
 
         void Deactivate()
