@@ -122,6 +122,7 @@ namespace Obneria.Ux
         public void ResetPuzzle()
         {
             _lock.Reset();
+            _currentCode = string.Empty;
             _currentPoint = _view.StartPoint;
             _view.ResetBall();
         }
