@@ -59,9 +59,9 @@ namespace Obneria.Ui
         {
             var ratio = _icon.aspectRatio;
             
-            // Height is checked first. A sprite that is too tall and also too wide is scaled by
-            // height only, so its width can still exceed 120.
-            if (_icon.height > 120)
+            // Height is checked first, for sprites no wider than tall; a wider one that is too big
+            // is scaled by width, so neither side exceeds 120.
+            if (_icon.height > 120 && ratio <= 1)
             {
                 _icon.width = (int) (120 * ratio);
                 _icon.height = 120;
