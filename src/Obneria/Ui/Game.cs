@@ -42,6 +42,7 @@ namespace Obneria.Ui
 			_tick = null;
 
 			_pause.Unlisten();
+			_tips.Unlisten();
 
 			foreach (var cell in _cells)
 			{
