@@ -45,7 +45,7 @@ namespace Obneria.Ui
 		}
 
 		/// <summary>
-		/// The background click is never removed here.
+		/// Removes the cell clicks and the background click.
 		/// </summary>
 		public override void Unlisten()
 		{
@@ -53,6 +53,7 @@ namespace Obneria.Ui
 			{
 				cell.Unlisten();
 			}
+			UIEventListenerHelper.UnlistenClick(_background);
 		}
 	}
 }
