@@ -71,6 +71,7 @@ namespace Obneria.Ui
 			_outerRing.UnlistenClick();
 			_middleRing.UnlistenClick();
 			_innerRing.UnlistenClick();
+			_background.UnlistenClick();
 		}
 
 		public void MarkSolved(bool state)
