@@ -44,6 +44,8 @@ namespace Obneria.Ux
         public override void Unlisten()
         {
             _levelStart.Unlisten(ResetPuzzle);
+            // A move still running ends unheard once the view is unlistened, so input opens here.
+            _ready = true;
             base.Unlisten();
         }
 
@@ -120,6 +122,7 @@ namespace Obneria.Ux
         public void ResetPuzzle()
         {
             _lock.Reset();
+            _currentCode = string.Empty;
             _currentPoint = _view.StartPoint;
             _view.ResetBall();
         }
