@@ -36,7 +36,7 @@ namespace Acme.Rewards.Controllers
 		
 		private static long LocalTime
 		{
-			get { return (long)TimeUtil.GetUtcSeconds(); }
+			get { return TimeUtil.GetUtcSeconds(); }
 		}
 
 		public bool IsDone
