@@ -8,7 +8,7 @@ namespace Acme.NativeAdvertising
     /// </summary>
     public class NativeSdk
     {
-        private static readonly AndroidJavaClass SdkClass = new AndroidJavaClass("acme.sdk.Native");
+        private static readonly AndroidJavaClass SdkClass = new AndroidJavaClass(SdkClassName);
         private const int Cache = 5;
         /// <summary>
         /// An ad older than this, and a pool not refreshed for this long, gets dropped or refreshed
