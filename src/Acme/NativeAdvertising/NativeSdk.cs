@@ -78,7 +78,7 @@ namespace Acme.NativeAdvertising
         {
             // ToFileTime counts 100 ns ticks, so dividing by 10,000,000 gives whole seconds; only
             // differences between these values are used.
-            return System.DateTime.UtcNow.ToFileTime() / 10000000;
+            return System.DateTime.UtcNow.ToFileTime() / System.TimeSpan.TicksPerSecond;
         }
 
         public NativeAdvertiseData Get()
