@@ -49,7 +49,7 @@ namespace Acme.Ad
             _onComplete = onComplete;
             // The status is taken before showing, so a video that is not ready still gets a Show
             // request, but the call returns BadProvider.
-            AdvertiseResult status = (_video.Get<int>("State") == 2) ? AdvertiseResult.Ok : AdvertiseResult.BadProvider;
+            AdvertiseResult status = (_video.Get<int>("State") == (int)AdState.Ready) ? AdvertiseResult.Ok : AdvertiseResult.BadProvider;
 
             _video.Invoke("Show");
 
@@ -74,7 +74,7 @@ namespace Acme.Ad
 
         public bool IsReady()
         {
-            return _video.Get<int>("State") == 2;
+            return _video.Get<int>("State") == (int)AdState.Ready;
         }
 
         [System.Serializable]
