@@ -42,8 +42,7 @@ namespace Acme.Cloud
 
         public GameData Create()
         {
-            var snapshot = _saveGameService.BuildSnapshot();
-            return snapshot;
+            return _saveGameService.BuildSnapshot();
         }
 
         public GameData Load()
