@@ -54,11 +54,9 @@ namespace Acme.Cloud.DataService
 
         public void SetObject<T>(string key, T value)
         {
-            string json;
             // JsonUtility writes the public and [SerializeField] fields of a serializable type, so
             // GameData's fields and arrays are included.
-            json = JsonUtility.ToJson(value);
-            PlayerPrefs.SetString(key, json);
+            PlayerPrefs.SetString(key, JsonUtility.ToJson(value));
         }
 
         public T GetObject<T>(string key, T defaultValue)
