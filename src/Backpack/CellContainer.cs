@@ -73,27 +73,27 @@ namespace Backpack
 			return true;
 		}
 
-		public bool Swap(int a, Cell other)
+		public bool Swap(int index, Cell other)
 		{
 			// Swapping a cell with itself is refused so that listeners are not fired for a no-op.
-			if (!Check(a) || Container.Cells[a] == other)
+			if (!Check(index) || Container.Cells[index] == other)
 			{
 				return false;
 			}
-			Container.Cells[a].Swap(other);
+			Container.Cells[index].Swap(other);
 			Container.Fire();
 
 			return true;
 		}
 
-		public bool SwapOrCombine(int a, Cell other)
+		public bool SwapOrCombine(int index, Cell other)
 		{
-			if (!Check(a))
+			if (!Check(index))
 			{
 				return false;
 			}
 
-			var cell = Container.Cells[a];
+			var cell = Container.Cells[index];
 
 			if (cell == other)
 			{
@@ -125,7 +125,7 @@ namespace Backpack
 
 				return true;
 			}
-			Container.Cells[a].Swap(other);
+			Container.Cells[index].Swap(other);
 			Container.Fire();
 
 			return true;
