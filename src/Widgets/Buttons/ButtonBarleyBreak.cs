@@ -13,9 +13,9 @@ namespace Widgets.Buttons
     {
         [SerializeField] private int _number;
 
-        public void Listen(System.Action<int> callback, int i)
+        public void Listen(System.Action<int> callback, int index)
         {
-            UIEventListenerHelper.ListenClick(gameObject, callback, i);
+            UIEventListenerHelper.ListenClick(gameObject, callback, index);
         }
 
         public void Unlisten()
