@@ -56,8 +56,7 @@ namespace Cola
             {
                 if (_inputHelper.Click())
                 {
-                    var position = _inputHelper.CursorPosition();
-                    _interactManager.Check(position);   
+                    _interactManager.Check(_inputHelper.CursorPosition());
                 }
             }
         }
