@@ -44,7 +44,7 @@ namespace Cola
 
         public bool Overlap(Vector2 point)
         {
-            return _collider != null && _collider.OverlapPoint((point));
+            return _collider != null && _collider.OverlapPoint(point);
         }
 
         public abstract void Interact();
