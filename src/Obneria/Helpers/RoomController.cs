@@ -42,7 +42,7 @@ namespace Obneria.Helpers
 
         private int    _currentRoomIndex;
         private double _levelTime;
-        private DateTime localTime;
+        private DateTime _levelStartTime;
 
         public int CurrentRoomIndex => _currentRoomIndex;
         public RoomScene CurrentRoom { get; private set; }
@@ -109,8 +109,8 @@ namespace Obneria.Helpers
             ActionList.Instance._numberlevel = (index + 1).ToString("d3");
             
             // CompleteLevel measures the level time from this moment.
-            localTime = DateTime.Now;
-            D.Log($"time {localTime}");
+            _levelStartTime = DateTime.Now;
+            D.Log($"time {_levelStartTime}");
             var JSON = "{\"Level_number\":\"" + (index + 1).ToString("d3") + "\"}";
             AppMetrica.SendEventJson(AppMetrica.AppMetricaEvents.StartLevel, JSON);
             D.Log("GAME.level.start -- { \"" + (index + 1).ToString("d3") + "\"}");
@@ -172,12 +172,12 @@ namespace Obneria.Helpers
 
             // Elapsed seconds are rounded to whole seconds. Abs makes the result independent of
             // the order of subtraction.
-            _levelTime = Math.Round(Math.Abs(localTime.Subtract(DateTime.Now).TotalSeconds), 0);
+            _levelTime = Math.Round(Math.Abs(_levelStartTime.Subtract(DateTime.Now).TotalSeconds), 0);
             // Integer division rounds the time down to a multiple of ten. For example, 57 s
             // becomes 50 and 9 s becomes 0.
-            var timedrob = (int) _levelTime / 10 * 10;
-            D.Log("time " + (timedrob ));
-            var JSON = "{\"Level_number\":{\"" + (_currentRoomIndex+1).ToString("d3") + "\":\"" + (timedrob).ToString() + "\"}}";
+            var roundedTime = (int) _levelTime / 10 * 10;
+            D.Log("time " + roundedTime);
+            var JSON = "{\"Level_number\":{\"" + (_currentRoomIndex+1).ToString("d3") + "\":\"" + roundedTime.ToString() + "\"}}";
             AppMetrica.SendEventJson(AppMetrica.AppMetricaEvents.CompleteLevel, JSON);
             D.Log("GAME.level.complete -- { \"" + _currentRoomIndex + "\"}");
             
