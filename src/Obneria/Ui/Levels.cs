@@ -51,7 +51,7 @@ namespace Obneria.Ui
 				button.Listen(() => { onSelect(index); });
 			}
 			
-			SetButtonBackTo4x4();
+			SetButtonBackTo4x3();
 		}
 
 		public override void Unlisten()
@@ -65,7 +65,7 @@ namespace Obneria.Ui
 		}
 
 
-		private void SetButtonBackTo4x4()
+		private void SetButtonBackTo4x3()
 		{
 			// The _move3x4 flag keeps the offsets from stacking when Listen runs again.
 			if (AspectRatioUtils.Aspect() == AspectRatio.R4X3 && !_move3x4)
