@@ -1,5 +1,6 @@
 using System;
 using Acme.Gui;
+using Obneria.Helpers;
 using Obneria.Widgets;
 using Utils;
 using Utils.Enums;
@@ -39,7 +40,7 @@ namespace Obneria.Ui
 				
 				var index = i;
 				// A missing key reads as 0, so only the first level is open on a fresh install.
-				var maxOpenedLevel = PlayerPrefs.GetInt("maxOpenedLevel");
+				var maxOpenedLevel = PlayerPrefs.GetInt(RoomController.MaxLevelKey);
 
 				D.Log("SetLevelLabel", index + 1);
 				
