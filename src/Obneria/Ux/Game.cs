@@ -18,7 +18,7 @@ namespace Obneria.Ux
     public class Game : UxManager
     {
         readonly Ui.Game _view;
-        readonly GameRoom _game;
+        readonly GameRoom _gameRoom;
         readonly Transitions _transitions;
         readonly CellContainer _container;
         readonly InputController _input;
@@ -34,7 +34,7 @@ namespace Obneria.Ux
         public Game(Ui.Game view, GameRoom gameRoom, Transitions transitions, CellContainer container, InputController input, QuestSignal.LevelStart levelStart, RoomController roomController, BannerController banners) : base(view)
         {
             _view = view;
-            _game = gameRoom;
+            _gameRoom = gameRoom;
             _transitions = transitions;
             _container = container;   
             _input = input;
@@ -88,7 +88,7 @@ namespace Obneria.Ux
             if (!_isComplete)
             {
                 _input.Tick();
-                _game.Tick();
+                _gameRoom.Tick();
             }
         }
 
