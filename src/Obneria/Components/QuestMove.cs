@@ -29,22 +29,22 @@ namespace Obneria.Components
             DOVirtual.Float(0, 1, _duration, MoveToPosition).SetEase(_ease);
         }
 
-        public void MoveToPosition(float complitance)
+        public void MoveToPosition(float progress)
         {
             // Each update of the driving value places the object that far along from its start.
-            transform.position = _startPosition + (_targetPosition.position - _startPosition) * complitance;
+            transform.position = _startPosition + (_targetPosition.position - _startPosition) * progress;
             
             // Fires the event once the driving value reaches 1.
-            if (complitance >= 1)
+            if (progress >= 1)
             {
                 _event.Invoke();
             }
         }
 
-        public void RotateToAngle(float _angle)
+        public void RotateToAngle(float angle)
         {
             transform
-                .DORotate(new Vector3(0, 0, _angle),  _duration)
+                .DORotate(new Vector3(0, 0, angle),  _duration)
                 .OnComplete(_event.Invoke);
         }
     }
