@@ -53,7 +53,7 @@ namespace Lickster
         /// The queue of gestures on the conveyor, kept in order of addition. Good, Bad and Remove
         /// always act on the first entry.
         /// </summary>
-        readonly List<Transform>                                _available = new List<Transform>();
+        readonly List<Transform>                                _queue = new List<Transform>();
 
         /// <summary>
         /// A sentinel value, so the first SetScore always writes the label.
@@ -76,13 +76,13 @@ namespace Lickster
             _gestures.Deactivate();
             _gestureEffects.Deactivate();
             _scoreEffects.Deactivate();
-            _available.Clear();
+            _queue.Clear();
 
             _conveyor.transform.localPosition = new Vector3();
             // Reset before SetScore(0), so zero is written even if the last round ended at zero.
             _scoreLast = -1000;
-            // Scale from the goal angle to the marker position. For example, an angle of 0.5 moves
-            // the marker to -100.
+            // Scale from the goal index to the marker position. For example, an index of 1 moves
+            // the marker to -200.
             _goalWidth = 200;
             SetScore(0);
             Begin();
@@ -118,7 +118,7 @@ namespace Lickster
             // conveyor.
             gesture.transform.localPosition = new Vector3(0, -position, 0);
 
-            _available.Add(gesture.transform);
+            _queue.Add(gesture.transform);
         }
 
         /// <summary>
@@ -126,9 +126,9 @@ namespace Lickster
         /// </summary>
         public void Remove()
         {
-            var item = _available[0];
+            var item = _queue[0];
             item.gameObject.SetActive(false);
-            _available.RemoveAt(0);
+            _queue.RemoveAt(0);
         }
 
         public void Good()
@@ -138,13 +138,13 @@ namespace Lickster
             // The message, the effect and Remove all act on the first gesture, and it is removed
             // last because both effect calls read it.
             SetMessage();
-            GetEffect().Good(GetSprite());
+            GetEffect().Good(GetFirstAngle());
             Remove();
         }
 
         public void Bad()
         {
-            GetEffect().Bad(GetSprite());  
+            GetEffect().Bad(GetFirstAngle());  
             Remove();
         }
 
@@ -176,11 +176,11 @@ namespace Lickster
             _fruit.transform.DOScale(0.9F, 1.0F).SetEase(_settings.Ease);
         }
 
-        public void SetGoal(float angle)
+        public void SetGoal(float index)
         {
             // Killing the running move first lets frequent goal updates retarget smoothly.
             _goal.DOKill();
-            _goal.DOLocalMoveX(-angle * _goalWidth, 0.25F);
+            _goal.DOLocalMoveX(-index * _goalWidth, 0.25F);
         }
 
         public void Yeah()
@@ -199,16 +199,16 @@ namespace Lickster
         GestureView GetEffect()
         {
             var view = _gestureEffects.Get(); 
-            view.transform.localPosition = _available[0].transform.localPosition;
+            view.transform.localPosition = _queue[0].transform.localPosition;
 
             return view;
         }
 
-        float GetSprite()
+        float GetFirstAngle()
         {
             // Reads the local z angle of the first gesture, so the effect matches how that gesture
             // is turned.
-            return _available[0].localEulerAngles.z;
+            return _queue[0].localEulerAngles.z;
         }
 
         /// <summary>
