@@ -194,17 +194,17 @@ namespace Lickster
         {
             if (_gestureItems.Count > 0)
             {
-                // abs is how far the oldest prompt still has to go before it leaves; with a height
-                // of 1000 and a prompt 900 units back, abs is 100.
-                var abs = _height - Mathf.Abs(_gestureItems[0].Position - _distance);
+                // remaining is how far the oldest prompt still has to go before it leaves; with a
+                // height of 1000 and a prompt 900 units back, remaining is 100.
+                var remaining = _height - Mathf.Abs(_gestureItems[0].Position - _distance);
 
                 // A gesture counts only when the prompt is within 200 units of leaving, and only
                 // if it matches that prompt; earlier gestures and wrong ones are ignored.
-                if (abs < CheckRegion)
+                if (remaining < CheckRegion)
                 {
                     if (gesture == _gestureItems[0].Gesture)
                     {
-                        if (abs < GoodRegion)
+                        if (remaining < GoodRegion)
                         {
                             RemoveFirst(true);
                         }
