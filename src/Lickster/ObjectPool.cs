@@ -39,7 +39,7 @@ namespace Lickster
         {
             // Uses activeSelf rather than activeInHierarchy, so an item stays taken while it is
             // active even if its parent is hidden.
-            T item = _pool.FirstOrDefault(gesture => !gesture.gameObject.activeSelf);
+            T item = _pool.FirstOrDefault(pooled => !pooled.gameObject.activeSelf);
 
             // Returns the item still inactive. The caller must activate it, or the next Get hands
             // out the same item again.
@@ -57,8 +57,8 @@ namespace Lickster
         /// </summary>
         public void Deactivate()
         {
-            foreach (T gesture in _pool)
-                gesture.gameObject.SetActive(false);
+            foreach (T item in _pool)
+                item.gameObject.SetActive(false);
         }
     }
 }
