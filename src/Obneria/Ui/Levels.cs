@@ -1,5 +1,6 @@
 using System;
 using Acme.Gui;
+using Obneria.Helpers;
 using Obneria.Widgets;
 using Utils;
 using Utils.Enums;
@@ -39,7 +40,7 @@ namespace Obneria.Ui
 				
 				var index = i;
 				// A missing key reads as 0, so only the first level is open on a fresh install.
-				var maxOpenedLevel = PlayerPrefs.GetInt("maxOpenedLevel");
+				var maxOpenedLevel = PlayerPrefs.GetInt(RoomController.MaxLevelKey);
 
 				D.Log("SetLevelLabel", index + 1);
 				
@@ -51,7 +52,7 @@ namespace Obneria.Ui
 				button.Listen(() => { onSelect(index); });
 			}
 			
-			SetButtonBackTo4x4();
+			SetButtonBackTo4x3();
 		}
 
 		public override void Unlisten()
@@ -65,7 +66,7 @@ namespace Obneria.Ui
 		}
 
 
-		private void SetButtonBackTo4x4()
+		private void SetButtonBackTo4x3()
 		{
 			// The _move3x4 flag keeps the offsets from stacking when Listen runs again.
 			if (AspectRatioUtils.Aspect() == AspectRatio.R4X3 && !_move3x4)
